@@ -20,7 +20,7 @@ namespace Util {
         // calls would share the same file.
         logFilename = "compile.log";
         logger = new FileLogger();
-        logger.Parameters = "logfile="+logFilename;
+        logger.Parameters = "LogFile="+logFilename;
         logger.Verbosity = LoggerVerbosity.Minimal;
         logger.SkipProjectStartedText = true;
         msbEngine.RegisterLogger(logger);

@@ -35,20 +35,26 @@ namespace Util{
         string[] hierachy = propertyName.Split('.');
         object obj = fromObject;
         foreach (object hierachyItem in hierachy) {
-          object[] index = null;
+          int index = int.MinValue;
+          string propName = hierachyItem.ToString();
           // LastIndexOf means only the final bracket pair in a segment is treated as an index.
           int firstIndex = (hierachyItem as string).LastIndexOf("[");
           int lastIndex = (hierachyItem as string).LastIndexOf("]");
-          if (firstIndex != -1 && lastIndex > firstIndex)
-            index = new object[1] { (hierachyItem as string).Substring(firstIndex + 1, lastIndex - firstIndex) };
+          if (firstIndex != -1 && lastIndex > firstIndex) {
+            string tmpIndex = (hierachyItem as string).Substring(firstIndex + 1, lastIndex - firstIndex - 1);
+            index = Convert.ToInt32(tmpIndex);
+            propName = propName.Substring(0, propName.Length - tmpIndex.Length - 2);
+          }
           // Public properties declared on the exact runtime type are tried first; if none matches,
           // the lookup falls back to any public property, inherited ones included.
-          PropertyInfo oInfo = obj.GetType().GetProperty(hierachyItem.ToString(), BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public);
+          PropertyInfo oInfo = obj.GetType().GetProperty(propName, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public);
           if (oInfo == null)
-            oInfo = obj.GetType().GetProperty(hierachyItem.ToString());
+            oInfo = obj.GetType().GetProperty(propName);
           if (oInfo == null)
             throw new ArgumentException(string.Format("Cannot reflect {0} within object {1} for method GetPropertyValue with params fromObject {2} and propertyName {3}", hierachyItem, obj.ToString(), fromObject, propertyName));
-          retObj = oInfo.GetValue(obj, index);
+          retObj = oInfo.GetValue(obj, null);
+          if (index != int.MinValue)
+            retObj = ((IList)retObj)[index];
           obj = retObj;
         }
       }
