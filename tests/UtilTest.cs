@@ -71,10 +71,10 @@ namespace Tests
 		[Test]
 		public void ConfigurationUtilReadsTheAppConfigAndAMappedFile()
 		{
-			Assert.AreEqual(" hello ", ConfigurationUtil.GetTrimmedValue("greeting"));
+			Assert.AreEqual("hello", ConfigurationUtil.GetTrimmedValue("greeting"));
 			Assert.AreEqual("server=db;uid=u;pwd=p;database=shop", ConfigurationUtil.GetConnectionStringSettings("main").ConnectionString);
 			string file = Path.Combine(dir, "mapped.config");
-			File.WriteAllText(file, "<configuration><appSettings><add key=\"k\" value=\"v\" /></appSettings>"
+			File.WriteAllText(file, "<configuration><appSettings><add key=\"k\" value=\" v \" /></appSettings>"
 				+ "<connectionStrings><add name=\"c\" connectionString=\"s\" /></connectionStrings></configuration>");
 			Assert.AreEqual("v", ConfigurationUtil.GetTrimmedValue("k", file));
 			Assert.AreEqual("s", ConfigurationUtil.GetConnectionStringSettings("c", file).ConnectionString);

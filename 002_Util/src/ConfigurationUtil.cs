@@ -21,7 +21,7 @@ namespace Util
 
         /// <summary>
         /// Reads the application's own configuration; throws when the value is missing, empty or
-        /// whitespace. The value itself is returned without trimming.
+        /// whitespace. The value is returned trimmed.
         /// </summary>
         public static string GetTrimmedValue(string key)
         {
@@ -210,7 +210,7 @@ namespace Util
             {
                 throw;
             }
-            return result;
+            return result.Trim();
         }
 		#endregion
 	}
