@@ -10,8 +10,8 @@ namespace Tests
 	{
 		private const string TEMPLATE = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n"
 			+ "<configuration prod=\"{0}\">"
-			+ "<constants><add key=\"host\" prod.value=\"live\" test.value=\"local\" /><add key=\"db\" value=\"shop\" /></constants>"
-			+ "<appSettings><all><add key=\"title\" value=\"${{host}}/${{db}} ${{unknown}}\" /></all>"
+			+ "<constants><add key=\"host\" prod.value=\"live\" test.value=\"local\" /><!-- shared --><add key=\"db\" value=\"shop\" /></constants>"
+			+ "<appSettings><!-- groups --><all><add key=\"title\" value=\"${{host}}/${{db}} ${{unknown}}\" /></all>"
 			+ "<group include=\"SHOP|store\"><add key=\"catalog\" value=\"yes\" /></group>"
 			+ "<group include=\"sho\"><add key=\"partial\" value=\"no\" /></group></appSettings>"
 			+ "<connectionStrings><add name=\"main\" prod.connectionString=\"p\" test.connectionString=\"t\" /></connectionStrings>"
@@ -84,7 +84,7 @@ namespace Tests
 		[Test]
 		public void BuildResolvesTestValuesGroupsAndCustomSections()
 		{
-			File.WriteAllText(template, string.Format(TEMPLATE, "false"));
+			File.WriteAllText(template, string.Format(TEMPLATE, "false").Split('\n')[1]);
 			AppConfigGenerator.Build(template, home, false, false);
 			XmlElement configuration = Load(Path.Combine(home, "bin", "Debug", "Shop.exe.config"));
 			Assert.IsNull(configuration.SelectSingleNode("constants"));

@@ -64,6 +64,7 @@ namespace Tests
 			Assert.IsTrue(SqlServerUtil.CanEstablishConnection(datasource));
 			Assert.IsFalse(SqlServerUtil.CanEstablishConnection("server=127.0.0.1," + FreePort() + ";uid=u;pwd=p;database=d;Connect Timeout=2"));
 			Assert.AreEqual(SqlServerUtil.Version._2005, SqlServerUtil.GetVersion(datasource));
+			Assert.AreEqual(SqlServerUtil.Version._2005, SqlServerUtil.GetVersion(datasource.Replace(";", "; ") + ";"));
 			Assert.AreEqual(SqlServerUtil.Version.NotSupported, SqlServerUtil.GetVersion("server=x"));
 		}
 
@@ -144,6 +145,7 @@ namespace Tests
 			Assert.IsFalse(SqlServerUtil.IsValidDatasource("server=host;database=db"));
 			Assert.AreEqual("db", SqlServerUtil.GetDatasourceValue("INITIAL CATALOG", windows));
 			Assert.AreEqual("u", SqlServerUtil.GetDatasourceValue("UID", sql));
+			Assert.AreEqual("u", SqlServerUtil.GetDatasourceValue("UID", "server=host; uid=u"));
 			Assert.AreEqual(string.Empty, SqlServerUtil.GetDatasource("host", "u", "", "db"));
 		}
 	}

@@ -29,6 +29,8 @@ namespace Tests
 			Assert.IsFalse(XmlUtil.HasProlog("<a><b /></a>"));
 			XmlDocument document = new XmlDocument();
 			document.LoadXml("<a />");
+			Assert.IsFalse(XmlUtil.HasProlog(document));
+			Assert.IsFalse(XmlUtil.HasProlog("<a />"));
 			XmlUtil.AddProlog(document);
 			Assert.IsTrue(XmlUtil.HasProlog(document));
 			Assert.AreEqual("&lt;a &amp; &apos;b&apos;&gt;", XmlUtil.Filter("<a & 'b'>"));

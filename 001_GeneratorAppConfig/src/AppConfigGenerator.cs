@@ -70,10 +70,10 @@ namespace Generator.AppConfig {
         }
         
         {
-          // Reads the first attribute of the second top-level node as the prod switch; this
-          // presumes a declaration precedes the root and that the switch is its first attribute.
-          // Convert.ToBoolean throws unless the text is "true" or "false".
-          bool prod = Convert.ToBoolean(xmd_AppConfigFileDoc.ChildNodes[1].Attributes[0].Value);
+          // Reads the first attribute of the root element as the prod switch; this presumes the
+          // switch is its first attribute. Convert.ToBoolean throws unless the text is "true" or
+          // "false".
+          bool prod = Convert.ToBoolean(xmd_AppConfigFileDoc.DocumentElement.Attributes[0].Value);
           foreach(XmlNode xmn_Node in xmd_AppConfigFileDoc.ChildNodes) {
             AdjustNodeAttributes(xmn_Node, prod);
           }
@@ -82,14 +82,17 @@ namespace Generator.AppConfig {
         XmlNode xmn_Configuration = xmd_AppConfigFileDoc.SelectSingleNode(@"configuration");
         // The switch attribute is dropped only after AdjustNodeAttributes ran, so it never reaches
         // the written file.
-        xmd_AppConfigFileDoc.ChildNodes[1].Attributes.RemoveAt(0);
+        xmd_AppConfigFileDoc.DocumentElement.Attributes.RemoveAt(0);
 
         {
           XmlNodeList xnl_List = xmn_Configuration.SelectNodes(@"constants");
           if(xnl_List != null && xnl_List.Count > 0) {
             // Duplicate keys make Dictionary.Add throw and stop the build; a constant without key
-            // or value fails on the null attribute.
+            // or value fails on the null attribute. Comments between the entries are skipped.
             foreach(XmlNode xmn_Constants in xnl_List[0].ChildNodes) {
+              if(xmn_Constants.NodeType != XmlNodeType.Element) {
+                continue;
+              }
               if(dtn_MappedConstants == null) {
                 dtn_MappedConstants = new Dictionary<string, string>();
               }
@@ -108,6 +111,10 @@ namespace Generator.AppConfig {
             IList<XmlNode> plain = new List<XmlNode>();
             Regex rgx_Pattern = null;
             foreach(XmlNode xmn_InnerNode in xmn_AppSetting) {
+              // A comment between the groups holds no settings and is dropped with the groups.
+              if(xmn_InnerNode.NodeType != XmlNodeType.Element) {
+                continue;
+              }
               XmlAttribute xma_IncludePattern = xmn_InnerNode.Attributes[@"include"];
               bool bln_Include = true;
               if(xma_IncludePattern != null) {

@@ -135,7 +135,7 @@ namespace Util
 				{
 					foreach (string k in dictionary.Keys)
 					{
-						if (k.ToUpper().Equals(key.ToUpper()))
+						if (k.Trim().ToUpper().Equals(key.ToUpper()))
 						{
 							result = dictionary[k];
 							break;
@@ -290,7 +290,7 @@ namespace Util
 
 			if (!String.IsNullOrEmpty(datasource))
 			{
-				string[] options = datasource.Trim().Split(';');
+				string[] options = datasource.Trim().Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 
 				if (validValues.Count == options.Length)
 				{
@@ -299,7 +299,7 @@ namespace Util
 					{
 						string[] option = options[no].Split('=');
 
-						if (!validValues.Contains(option[0].ToUpper()))
+						if (!validValues.Contains(option[0].Trim().ToUpper()))
 						{
 							break;
 						}
@@ -566,7 +566,11 @@ namespace Util
 				}
 
 				hits = new DataTable();
-				hits.Load(comand.ExecuteReader());
+				using (comand)
+				using (SqlDataReader reader = comand.ExecuteReader())
+				{
+					hits.Load(reader);
+				}
 			}
 			catch (ArgumentException aEx)
 			{

@@ -71,7 +71,7 @@ namespace Util.Xml
 				XmlDocument document = new XmlDocument();
 				document.XmlResolver = null;
 				document.LoadXml(xml);
-				hasProlog = document.ChildNodes[0].InnerXml.Equals(string.Empty);
+				hasProlog = document.ChildNodes[0].NodeType == XmlNodeType.XmlDeclaration;
 			}
 			catch(XmlException)
 			{
@@ -111,7 +111,7 @@ namespace Util.Xml
 			bool hasProlog = false;
 			try
 			{
-				hasProlog = xmlDocument.ChildNodes[0].InnerXml.Equals(string.Empty);
+				hasProlog = xmlDocument.ChildNodes[0].NodeType == XmlNodeType.XmlDeclaration;
 			}
 			catch(XmlException)
 			{
@@ -153,7 +153,7 @@ namespace Util.Xml
 				if (!String.IsNullOrEmpty(value))
 				{
 					value = value.Trim();
-					if (value.StartsWith("<") || value.StartsWith("&lgt;"))
+					if (value.StartsWith("<") || value.StartsWith("&lt;"))
 						element.InnerXml = value;
 					else
 						element.InnerText = value;
