@@ -71,7 +71,7 @@ namespace Util.Xml
 				XmlDocument document = new XmlDocument();
 				document.XmlResolver = null;
 				document.LoadXml(xml);
-				hasProlog = document.ChildNodes[0].NodeType == XmlNodeType.XmlDeclaration;
+				hasProlog = HasProlog(document);
 			}
 			catch(XmlException)
 			{
