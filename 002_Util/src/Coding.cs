@@ -1,7 +1,5 @@
 #region Using Directives
 
-using Lib = Util;
-
 using System;
 using System.Text;
 using System.Data;
