@@ -38,7 +38,7 @@ namespace Generator.AppConfig {
         }
         // Takes the text after the last separator of the project path, used both as the include
         // match target and as the executable name, so a trailing separator yields an empty name.
-        string str_Release = qProjectHome.IndexOf(@"/") != -1 ? StringUtil.SubstringLastIndexOf(@"/", qProjectHome) : StringUtil.SubstringLastIndexOf(@"\", qProjectHome);
+        string str_ProjectName = qProjectHome.IndexOf(@"/") != -1 ? StringUtil.SubstringLastIndexOf(@"/", qProjectHome) : StringUtil.SubstringLastIndexOf(@"\", qProjectHome);
         XmlDocument xmd_AppConfigFileDoc = new XmlDocument();
         xmd_AppConfigFileDoc.XmlResolver = null;
 
@@ -55,7 +55,7 @@ namespace Generator.AppConfig {
           string str_ResourceName = @"Generator.AppConfig.AppConfigGenerator.xsd";
           // The schema is copied from the embedded resource to a file in the working directory
           // because the validator takes a file path.
-          txr_ManifestReader = new StreamReader(Assembly.Load(@"Generator.AppConfig").GetManifestResourceStream(str_ResourceName));
+          txr_ManifestReader = new StreamReader(Assembly.Load(AppConfigGeneratorConstants.ASSEMBLY_NAME).GetManifestResourceStream(str_ResourceName));
         
           txw_SchemaFileWriter = new StreamWriter(str_ResourceName);
           txw_SchemaFileWriter.Write(txr_ManifestReader.ReadToEnd());
@@ -108,7 +108,7 @@ namespace Generator.AppConfig {
           XmlNodeList xnl_List = xmn_Configuration.SelectNodes(@"appSettings");
           if(xnl_List != null && xnl_List.Count > 0) {
             XmlNode xmn_AppSetting = xnl_List[0];
-            IList<XmlNode> plain = new List<XmlNode>();
+            IList<XmlNode> lst_KeptSettings = new List<XmlNode>();
             Regex rgx_Pattern = null;
             foreach(XmlNode xmn_InnerNode in xmn_AppSetting) {
               // A comment between the groups holds no settings and is dropped with the groups.
@@ -121,7 +121,7 @@ namespace Generator.AppConfig {
                 // The include value is anchored on both ends, so it must match the whole project
                 // name, case-insensitively; alternatives such as "a|b" stay grouped.
                 rgx_Pattern = new Regex(string.Concat(@"^(", xma_IncludePattern.Value, @")$"), RegexOptions.IgnoreCase);
-                if(!rgx_Pattern.IsMatch(str_Release)) {
+                if(!rgx_Pattern.IsMatch(str_ProjectName)) {
                   bln_Include = false;
                 }
               }
@@ -129,14 +129,14 @@ namespace Generator.AppConfig {
                 foreach(XmlNode xmn_InnerAppSetting in xmn_InnerNode.ChildNodes) {
                   // Children are cloned before RemoveAll, which would otherwise detach them while
                   // they are still listed.
-                  plain.Add(xmn_InnerAppSetting.CloneNode(true));
+                  lst_KeptSettings.Add(xmn_InnerAppSetting.CloneNode(true));
                 }
               }
             }
             // Only the first appSettings element is flattened: its grouping children disappear and
             // only the settings of matching groups remain.
             xmn_AppSetting.RemoveAll();
-            foreach(XmlNode xmn_InnerNode in plain) {
+            foreach(XmlNode xmn_InnerNode in lst_KeptSettings) {
               xmn_AppSetting.AppendChild(xmn_InnerNode);
             }
           }
@@ -145,19 +145,19 @@ namespace Generator.AppConfig {
         {
           XmlNode xmn_Custom = xmn_Configuration.SelectSingleNode("custom");
           if(xmn_Custom != null && xmn_Custom.ChildNodes.Count > 0) {
-            IList<XmlNode> etm = null;
+            IList<XmlNode> lst_CustomChildren = null;
             // Children are collected first because moving a node while enumerating ChildNodes
             // would change the live list.
             foreach(XmlNode xmn_InnerNode in xmn_Custom.ChildNodes) {
-              if(etm == null) {
-                etm = new List<XmlNode>();
+              if(lst_CustomChildren == null) {
+                lst_CustomChildren = new List<XmlNode>();
               }
-              etm.Add(xmn_InnerNode);
+              lst_CustomChildren.Add(xmn_InnerNode);
             }
             xmn_Configuration.RemoveChild(xmn_Custom);
             // The custom wrapper is removed and its children become direct children of
             // configuration, placed after every existing child.
-            foreach(XmlNode xmn_InnerNode in etm) {
+            foreach(XmlNode xmn_InnerNode in lst_CustomChildren) {
               xmn_Configuration.AppendChild(xmn_InnerNode);
             }
           }
@@ -175,7 +175,7 @@ namespace Generator.AppConfig {
         if(!web) {
           // For example a project home ending in "Shop" gives bin\Release\Shop.exe.config, or
           // bin\Debug when release is false.
-          str_AppConfigFile = Path.Combine(qProjectHome, Path.Combine(@"bin", Path.Combine(release ? @"Release" : @"Debug", string.Concat(str_Release, @".exe.config"))));
+          str_AppConfigFile = Path.Combine(qProjectHome, Path.Combine(@"bin", Path.Combine(release ? @"Release" : @"Debug", string.Concat(str_ProjectName, @".exe.config"))));
         } else {
           str_AppConfigFile = Path.Combine(qProjectHome, @"Web.config");
         }
@@ -241,43 +241,43 @@ namespace Generator.AppConfig {
     private static void AdjustNodeAttributes(XmlNode processingNode, bool production) {
       try {
         if(processingNode.Attributes != null) {
-          XmlAttribute xma_DevelopmentAttribute = null, xma_TestAttribute = null;
-          IList<XmlAttribute> etm = null;
+          XmlAttribute xma_ProdAttribute = null, xma_TestAttribute = null;
+          IList<XmlAttribute> lst_OtherAttributes = null;
           foreach(XmlAttribute curAttribute in processingNode.Attributes) {
             string attributeName = curAttribute.Name;
             if(attributeName.StartsWith(AppConfigGeneratorConstants.PROD_PREFIX)) {
               // Only the last prod. and the last test. attribute on an element are kept, so a
               // second pair on one element is not dissolved as a pair.
-              xma_DevelopmentAttribute = curAttribute;
+              xma_ProdAttribute = curAttribute;
             } else if(attributeName.StartsWith(AppConfigGeneratorConstants.TEST_PREFIX)) {
               xma_TestAttribute = curAttribute;
             } else {
-              if(etm == null) {
-                etm = new List<XmlAttribute>();
+              if(lst_OtherAttributes == null) {
+                lst_OtherAttributes = new List<XmlAttribute>();
               }
-              etm.Add(curAttribute);
+              lst_OtherAttributes.Add(curAttribute);
             }
           }
 
-          if(xma_DevelopmentAttribute != null) {
+          if(xma_ProdAttribute != null) {
             // Each prod. attribute requires a test. partner, and the reverse below, or the build
             // stops.
             if(xma_TestAttribute == null) {
-              throw new ArgumentException(string.Format(@"Corresponding test attribute for prod attribute '{0}' with value '{1}' is missing in element '{2}'", xma_DevelopmentAttribute.Name, xma_DevelopmentAttribute.Value, xma_DevelopmentAttribute.OwnerElement.Name));
+              throw new ArgumentException(string.Format(@"Corresponding test attribute for prod attribute '{0}' with value '{1}' is missing in element '{2}'", xma_ProdAttribute.Name, xma_ProdAttribute.Value, xma_ProdAttribute.OwnerElement.Name));
             }
           }
           if(xma_TestAttribute != null) {
-            if(xma_DevelopmentAttribute == null) {
+            if(xma_ProdAttribute == null) {
               throw new ArgumentException(string.Format(@"Corresponding prod attribute for test attribute '{0}' with value '{1}' is missing in element '{2}'", xma_TestAttribute.Name, xma_TestAttribute.Value, xma_TestAttribute.OwnerElement.Name));
             }
           }
           
           //--> GET REMAINING ATTRIBUTES
-          if(etm != null && xma_TestAttribute != null) {
+          if(lst_OtherAttributes != null && xma_TestAttribute != null) {
             // A plain attribute with the dissolved name would collide with the attribute created
             // below, so it is rejected.
             string str_IllegalAttribute = StringUtil.ReplaceEmpty(xma_TestAttribute.Name, AppConfigGeneratorConstants.TEST_PREFIX);
-            foreach(XmlAttribute chkAttribute in etm) {
+            foreach(XmlAttribute chkAttribute in lst_OtherAttributes) {
               if(chkAttribute.Name.Equals(str_IllegalAttribute)) {
                 throw new ArgumentException(string.Format(@"Since prod and test attribute have been declared for element '{0}', the dissolved attribute '{1}' with value '{2}' is not allowed", chkAttribute.OwnerElement.Name, chkAttribute.Name, chkAttribute.Value));
               }
@@ -286,13 +286,13 @@ namespace Generator.AppConfig {
           
           if(xma_TestAttribute != null) {
             processingNode.Attributes.Remove(xma_TestAttribute);
-            processingNode.Attributes.Remove(xma_DevelopmentAttribute);
+            processingNode.Attributes.Remove(xma_ProdAttribute);
             
             // The new name comes from the test attribute; pairing assumes the prod name has the
             // same suffix, which is not checked.
             XmlAttribute xma_NewAttribute = processingNode.OwnerDocument.CreateAttribute(StringUtil.ReplaceEmpty(xma_TestAttribute.Name, AppConfigGeneratorConstants.TEST_PREFIX));
             if(production) {
-              xma_NewAttribute.Value = xma_DevelopmentAttribute.Value;
+              xma_NewAttribute.Value = xma_ProdAttribute.Value;
             } else {
               xma_NewAttribute.Value = xma_TestAttribute.Value;
             }

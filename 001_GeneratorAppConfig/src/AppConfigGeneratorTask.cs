@@ -7,8 +7,6 @@ namespace Generator.AppConfig {
   public class AppConfigGeneratorTask: Task {
     
     public override bool Execute() {
-      bool bln_Result = true;
-      
       try {
         // Only a Release value of "release" in any letter case selects the Release output folder;
         // any other value selects Debug.
@@ -18,7 +16,7 @@ namespace Generator.AppConfig {
       }
       
       // Always true when reached; every failure leaves as an exception instead of a false result.
-      return bln_Result;
+      return true;
     }
 
     private string qTemplateFile = string.Empty;
