@@ -38,12 +38,12 @@ namespace Util
 
         public static System.Configuration.ConnectionStringSettings GetConnectionStringSettings(string connectionStringKey, string qConfigFile)
         {
-            return GetConnectionStringSettins(connectionStringKey, qConfigFile, false);
+            return GetConnectionStringSettings(connectionStringKey, qConfigFile, false);
         }
 
         public static System.Configuration.ConnectionStringSettings GetConnectionStringSettings(string connectionStringKey)
         {
-            return GetConnectionStringSettins(connectionStringKey, null, true);
+            return GetConnectionStringSettings(connectionStringKey, null, true);
         }
 
         public static object GetSection(string sectionKey)
@@ -138,7 +138,7 @@ namespace Util
         /// <summary>
         /// Returns null when the key is absent instead of throwing, unlike the app settings lookup.
         /// </summary>
-        private static System.Configuration.ConnectionStringSettings GetConnectionStringSettins(string connectionStringKey, string qConfigFile, bool allowEmptyFile)
+        private static System.Configuration.ConnectionStringSettings GetConnectionStringSettings(string connectionStringKey, string qConfigFile, bool allowEmptyFile)
         {
             System.Configuration.ConnectionStringSettings result = null;
             try
@@ -168,7 +168,7 @@ namespace Util
             }
             return result;
         }
-        private static string GetValueFromConfigFile(string key, string qConfigFile, bool allowEmtpyFile)
+        private static string GetValueFromConfigFile(string key, string qConfigFile, bool allowEmptyFile)
         {
             string result = string.Empty;
             try
@@ -177,11 +177,11 @@ namespace Util
                 {
                     throw new ArgumentException("Parameter key was passed null or empty");
                 }
-                if (!allowEmtpyFile && ValueUtil.IsEmptyOrDefault(qConfigFile))
+                if (!allowEmptyFile && ValueUtil.IsEmptyOrDefault(qConfigFile))
                 {
                     throw new ArgumentException("Parameter qConfigFile was passed null or empty");
                 }
-                if (allowEmtpyFile)
+                if (allowEmptyFile)
                 {
                     result = ConfigurationManager.AppSettings[key];
                 }

@@ -15,9 +15,7 @@ namespace Util
         /// </summary>
         public static TimeSpan GetTimeSpanForNow(DateTime start)
         {
-            TimeSpan duration = TimeSpan.MinValue;
-            duration = DateTime.Now.Subtract(start);
-            return duration;
+            return DateTime.Now.Subtract(start);
         }
 	}
 }

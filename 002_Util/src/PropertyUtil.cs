@@ -111,7 +111,6 @@ namespace Util{
 		                              string key,
 		                              bool ignoreCase){
 			string retValue = string.Empty;
-			string keyValue = string.Empty;
 
 			if(ValueUtil.IsEmptyOrDefault(key))
 				throw new ArgumentException("Parameter key was passed null or empty");
@@ -120,7 +119,6 @@ namespace Util{
 
 			foreach(PropertyKeyValue pkv in parsedKeyValues){
 				if(ValueUtil.IsNotEmptyOrDefault(pkv.Key)){
-					keyValue = pkv.Key;
 					if(pkv.Key.Equals(key, (ignoreCase) ? StringComparison.CurrentCultureIgnoreCase : StringComparison.CurrentCulture)){
 						retValue = pkv.Value;
 						break;

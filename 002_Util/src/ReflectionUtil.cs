@@ -32,16 +32,16 @@ namespace Util{
       try {
         if (fromObject == null || ValueUtil.IsEmptyOrDefault(propertyName))
           throw new ArgumentException(string.Format("Parameter from [{0}] and / or propertyName [{1}] was passed null", fromObject, propertyName));
-        string[] hierachy = propertyName.Split('.');
+        string[] hierarchy = propertyName.Split('.');
         object obj = fromObject;
-        foreach (object hierachyItem in hierachy) {
+        foreach (string hierarchyItem in hierarchy) {
           int index = int.MinValue;
-          string propName = hierachyItem.ToString();
+          string propName = hierarchyItem;
           // LastIndexOf means only the final bracket pair in a segment is treated as an index.
-          int firstIndex = (hierachyItem as string).LastIndexOf("[");
-          int lastIndex = (hierachyItem as string).LastIndexOf("]");
+          int firstIndex = hierarchyItem.LastIndexOf("[");
+          int lastIndex = hierarchyItem.LastIndexOf("]");
           if (firstIndex != -1 && lastIndex > firstIndex) {
-            string tmpIndex = (hierachyItem as string).Substring(firstIndex + 1, lastIndex - firstIndex - 1);
+            string tmpIndex = hierarchyItem.Substring(firstIndex + 1, lastIndex - firstIndex - 1);
             index = Convert.ToInt32(tmpIndex);
             propName = propName.Substring(0, propName.Length - tmpIndex.Length - 2);
           }
@@ -51,7 +51,7 @@ namespace Util{
           if (oInfo == null)
             oInfo = obj.GetType().GetProperty(propName);
           if (oInfo == null)
-            throw new ArgumentException(string.Format("Cannot reflect {0} within object {1} for method GetPropertyValue with params fromObject {2} and propertyName {3}", hierachyItem, obj.ToString(), fromObject, propertyName));
+            throw new ArgumentException(string.Format("Cannot reflect {0} within object {1} for method GetPropertyValue with params fromObject {2} and propertyName {3}", hierarchyItem, obj.ToString(), fromObject, propertyName));
           retObj = oInfo.GetValue(obj, null);
           if (index != int.MinValue)
             retObj = ((IList)retObj)[index];
@@ -89,17 +89,17 @@ namespace Util{
       try {
         if (fromObject == null || ValueUtil.IsEmptyOrDefault(propertyName) || value == null)
           throw new ArgumentException(string.Format("Parameter from [{0}] and / or propertyName [{1}] and / or value [{2}] was passed null", fromObject, propertyName, value));
-        string[] hierachy = propertyName.Split('.');
+        string[] hierarchy = propertyName.Split('.');
         object obj = fromObject;
         int itemIx = 0;
-        foreach (object hierachyItem in hierachy) {
+        foreach (string hierarchyItem in hierarchy) {
           //OBJECT: gibt es einen index hinter der property '[12]'
           int index = int.MinValue;
-          string propName = hierachyItem.ToString();
-          int firstIndex = (hierachyItem as string).LastIndexOf("[");
-          int lastIndex = (hierachyItem as string).LastIndexOf("]");
+          string propName = hierarchyItem;
+          int firstIndex = hierarchyItem.LastIndexOf("[");
+          int lastIndex = hierarchyItem.LastIndexOf("]");
           if (firstIndex != -1 && lastIndex > firstIndex) {
-            string tmpIndex = (hierachyItem as string).Substring(firstIndex + 1, lastIndex - firstIndex - 1);
+            string tmpIndex = hierarchyItem.Substring(firstIndex + 1, lastIndex - firstIndex - 1);
             try {
               index = Convert.ToInt32(tmpIndex);
               // Strips "[n]" from the name, e.g. "items[12]" has a 2-digit index, so 2+2
@@ -112,10 +112,10 @@ namespace Util{
           }
           PropertyInfo oInfo = obj.GetType().GetProperty(propName);
           if (oInfo == null)
-            throw new ArgumentException(string.Format("Cannot reflect {0} within object {1} for method GetPropertyValue with params fromObject {2} and propertyName {3}", hierachyItem.ToString(), obj.ToString(), fromObject.ToString(), propertyName));
+            throw new ArgumentException(string.Format("Cannot reflect {0} within object {1} for method GetPropertyValue with params fromObject {2} and propertyName {3}", hierarchyItem, obj.ToString(), fromObject.ToString(), propertyName));
 
           // Only the last segment is assigned; any index on the last segment is ignored.
-          if (itemIx++ + 1 == hierachy.Length) {
+          if (itemIx++ + 1 == hierarchy.Length) {
             oInfo.SetValue(obj, value, null);
           }
           else {

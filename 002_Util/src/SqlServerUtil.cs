@@ -186,7 +186,7 @@ namespace Util
 		/// </exception>
 		public static object LoadSingleValue(string sql, SqlConnection connection)
 		{
-			return SqlServerUtil.LoadSingleValue(sql, connection, (SqlTransaction) null);
+			return SqlServerUtil.LoadSingleValue(sql, connection, null);
 		}
 
 		/// <summary>
@@ -424,7 +424,7 @@ namespace Util
 		/// passed could not close</exception>
 		public static void CleanUp(SqlConnection connection)
 		{
-			CleanUp((SqlDataReader) null, connection);
+			CleanUp(null, connection);
 		}
 
 		/// <summary>
@@ -516,7 +516,7 @@ namespace Util
 		/// </exception>
 		public static DataTable LoadStatement(string sql, SqlConnection connection)
 		{
-			return LoadStatement(sql, connection, (SqlTransaction) null);
+			return LoadStatement(sql, connection, null);
 		}
 
 		/// <summary>
@@ -554,20 +554,20 @@ namespace Util
 					throw new ArgumentException("SQLConnection was passed null");
 				}
 
-				SqlCommand comand = null;
+				SqlCommand command = null;
 
 				if (transaction != null)
 				{
-					comand = new SqlCommand(sql, connection, transaction);
+					command = new SqlCommand(sql, connection, transaction);
 				}
 				else
 				{
-					comand = new SqlCommand(sql, connection);
+					command = new SqlCommand(sql, connection);
 				}
 
 				hits = new DataTable();
-				using (comand)
-				using (SqlDataReader reader = comand.ExecuteReader())
+				using (command)
+				using (SqlDataReader reader = command.ExecuteReader())
 				{
 					hits.Load(reader);
 				}
@@ -621,7 +621,7 @@ namespace Util
 		/// <returns>The last generated identifier</returns>
 		public static int GetIdentity(SqlConnection connection)
 		{
-			return SqlServerUtil.GetIdentity(connection, (SqlTransaction) null);
+			return SqlServerUtil.GetIdentity(connection, null);
 		}
 
 		/// <summary>
