@@ -45,7 +45,6 @@ namespace Util{
           MatchCollection regMatches = regex.Matches(value);
           if(regMatches != null) {
             foreach(Match aMatch in regMatches) {
-              string foundValue = value;
               GroupCollection grColl = aMatch.Groups;
               string groupValue = string.Empty;    //es muss werte geben, ansonsten ist kein Treffer gegeben !!
               bool isFirst = true;
@@ -66,7 +65,7 @@ namespace Util{
                   // GROUP-WERT: eine aneiandergereihte Value
                   int startIndex = miniGroup.Index - (miniGroup.Captures.Count - 1);
                   int len = miniGroup.Length * miniGroup.Captures.Count;
-                  groupValue = foundValue.Substring(startIndex, len);
+                  groupValue = value.Substring(startIndex, len);
                 }
                 if(retValue == null) retValue = new List<string>();
                 retValue.Add(groupValue.Trim());
